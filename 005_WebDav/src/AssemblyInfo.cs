@@ -1,0 +1,11 @@
+using System.Reflection;
+
+// Version information for an assembly consists of the following four values:
+//
+//      Major Version
+//      Minor Version 
+//      Revision
+//      Build Number
+//
+
+[assembly: AssemblyVersion("1.0.2134.30129")]

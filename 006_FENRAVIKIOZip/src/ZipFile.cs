@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using FENRAVIK.IO.Exceptions;
+
+namespace FENRAVIK.IO.Zip
+{
+	public class ZipFile
+	{
+		/// <summary>
+		/// Zip file handle
+		/// </summary>
+		unsafe private void* zf; // ZF;
+
+		/// <summary>
+		/// Zip file info struct
+		/// </summary>
+		unsafe private zip_fileinfo* info; // zip_fileinfo
+		
+		/// <summary>
+		/// Creates a new instance of the FENRAVIK.IO.Zip.ZipFile class
+		/// </summary>
+		/// <param name="path">File path to the zip file</param>
+		/// <param name="append">Overwrites file if false</param>
+		unsafe public ZipFile(string path, [MarshalAs(UnmanagedType.U1)] bool append)
+		{
+			sbyte* pPath = null;
+			try
+			{
+				if (!append)
+				{
+					File.Delete(path);
+				}
+				IntPtr pointer = Marshal.StringToHGlobalAnsi(path);
+				pPath = (sbyte*)pointer.ToPointer();
+				zf = (void*)Module.zipOpen(pPath, append ? 2 : 0);
+
+				if (zf == null)
+				{
+					throw new SaveAbortedException("Write Error", "An error occurred while writing to the ZIP file.");
+				}
+
+				DateTime now = DateTime.Now;
+				info = (zip_fileinfo*)Module.@new(36u);
+				*(int*)((byte*)info + 16) = now.Month;
+				*(int*)((byte*)info + 12) = now.Day;
+				*(int*)((byte*)info + 20) = now.Year;
+				*(int*)((byte*)info + 8) = now.Hour;
+				*(int*)((byte*)info + 4) = now.Minute;
+				*(int*)info = now.Second;
+				*(int*)((byte*)info + 32) = 0;
+				*(int*)((byte*)info + 28) = 0;
+				*(int*)((byte*)info + 24) = 0;
+			}
+			finally
+			{
+				IntPtr p = new IntPtr((void*)pPath);
+				Marshal.FreeHGlobal(p);
+			}
+		}
+		
+		/// <summary>
+		/// Closes the zip file
+		/// </summary>
+		unsafe public void Close()
+		{
+			if (Module.zipClose(zf, 0) != 0)
+			{
+				throw new SaveAbortedException("Write Error", "An error occurred while writing to the ZIP file.");
+			}
+		}
+		
+		/// <summary>
+		/// Opens a file within the zip
+		/// </summary>
+		/// <param name="path">Path within the zip for the new file</param>
+		unsafe public void OpenSubFile(string path)
+		{
+			sbyte* pPath = null;
+			try
+			{
+				IntPtr pointer = Marshal.StringToHGlobalAnsi(path);
+				pPath = (sbyte*)pointer.ToPointer();
+				
+				if (Module.zipOpenNewFileInZip(zf, pPath, info, null, 0u, null, 0u, null, 8, -1) != 0)
+				{
+					throw new SaveAbortedException("Write Error", "An error occurred while writing to the ZIP file.");
+				}
+			}
+			finally
+			{
+				IntPtr p = new IntPtr((void*)pPath);
+				Marshal.FreeHGlobal(p);
+			}
+		}
+		
+		/// <summary>
+		/// Closes the subfile
+		/// </summary>
+		unsafe public void CloseSubFile()
+		{
+			if (Module.zipCloseFileInZip(zf) != 0)
+			{
+				throw new SaveAbortedException("Write Error", "An error occurred while writing to the ZIP file.");
+			}
+		}
+	}
+}
