@@ -132,6 +132,7 @@ namespace OfficeExportWizardAddin
 			SubScript = orig.SubScript;
 			SuperScript = orig.SuperScript;
 			FontColor = orig.FontColor == (WebColor)null ? null : new WebColor(orig.FontColor);
+			FontName = orig.FontName;
 			FontSize = orig.FontSize;
 			GenericFontFamily = orig.GenericFontFamily;
 			Align = orig.Align;
