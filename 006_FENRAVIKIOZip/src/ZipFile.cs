@@ -41,16 +41,16 @@ namespace FENRAVIK.IO.Zip
 				}
 
 				DateTime now = DateTime.Now;
-				info = (zip_fileinfo*)Module.@new(36u);
-				*(int*)((byte*)info + 16) = now.Month;
+				info = (zip_fileinfo*)Module.@new((uint)sizeof(zip_fileinfo));
+				*(int*)((byte*)info + 16) = now.Month - 1;
 				*(int*)((byte*)info + 12) = now.Day;
 				*(int*)((byte*)info + 20) = now.Year;
 				*(int*)((byte*)info + 8) = now.Hour;
 				*(int*)((byte*)info + 4) = now.Minute;
 				*(int*)info = now.Second;
-				*(int*)((byte*)info + 32) = 0;
-				*(int*)((byte*)info + 28) = 0;
-				*(int*)((byte*)info + 24) = 0;
+				info->external_fa = UIntPtr.Zero;
+				info->internal_fa = UIntPtr.Zero;
+				info->dosDate = UIntPtr.Zero;
 			}
 			finally
 			{
@@ -64,7 +64,7 @@ namespace FENRAVIK.IO.Zip
 		/// </summary>
 		unsafe public void Close()
 		{
-			if (Module.zipClose(zf, 0) != 0)
+			if (Module.zipClose(zf, null) != 0)
 			{
 				throw new SaveAbortedException("Write Error", "An error occurred while writing to the ZIP file.");
 			}
@@ -91,6 +91,20 @@ namespace FENRAVIK.IO.Zip
 			{
 				IntPtr p = new IntPtr((void*)pPath);
 				Marshal.FreeHGlobal(p);
+			}
+		}
+		
+		/// <summary>
+		/// Writes into the file opened by OpenSubFile
+		/// </summary>
+		unsafe public void WriteInSubFile(byte[] buf, int offset, int count)
+		{
+			fixed (byte* p = buf)
+			{
+				if (Module.zipWriteInFileInZip(zf, p + offset, (uint)count) != 0)
+				{
+					throw new SaveAbortedException("Write Error", "An error occurred while writing to the ZIP file.");
+				}
 			}
 		}
 		
