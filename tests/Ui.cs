@@ -26,7 +26,12 @@ namespace Tests
 				busy = true;
 				seen.Add(top.Text);
 				Action<Form> step = next < steps.Length ? steps[next++] : (Action<Form>)(f => f.Close());
-				top.BeginInvoke((Action)delegate { step(top); busy = false; });
+				top.BeginInvoke((Action)delegate {
+					// A step that does not fit the dialog closes it, so the run goes on and its captions tell
+					try { step(top); }
+					catch (Exception) { seen.Add("failed step"); top.Close(); }
+					busy = false;
+				});
 			};
 			timer.Start();
 			try { action(); }

@@ -158,12 +158,12 @@ namespace FENRAVIK.IO {
 					// A newly created base has no subdirectories yet, so the GET is skipped and
 					// MKCOL is sent directly.
 					if(creation_needed) throw new PathNotFoundException ("");
-					// A PathNotFoundException from this GET falls through to the MKCOL below.
+					// A missing parent found by this GET, which Save makes critical, falls through to the MKCOL below.
 					conn.Dispatch (ThrowingStrategy.Save, "GET", parent);
 					// Cached so each parent is checked or created at most once per save.
 					created_dirs[parent]=true;
 				}
-			} catch (PathNotFoundException) {
+			} catch (DisplayableException e) when (e is PathNotFoundException || (e as OuterSaveException)?.Inner is PathNotFoundException) {
 					conn.Dispatch(ThrowingStrategy.Save, "MKCOL", parent);
 					created_dirs[parent]=true;
 			}

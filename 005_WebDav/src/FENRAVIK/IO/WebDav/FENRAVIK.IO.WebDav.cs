@@ -73,6 +73,9 @@ namespace FENRAVIK.IO.WebDav {
 		[SuppressUnmanagedCodeSecurity, DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl)]
 		public static extern unsafe uint strlen (sbyte* p0);
 
+		[SuppressUnmanagedCodeSecurity, DllImport("neon.dll", CallingConvention = CallingConvention.Cdecl)]
+		public static extern unsafe void ne_set_server_auth (ne_session_s* p0, ne_auth_creds p1, void* p2);
+
 		public static unsafe void* DeleteConnectionRoot(FENRAVIK.IO.WebDav.ConnectionRoot* root, uint flags) {
 			System.Runtime.InteropServices.GCHandle handle=default(System.Runtime.InteropServices.GCHandle);
 			System.IntPtr handlePtr=default(System.IntPtr);
