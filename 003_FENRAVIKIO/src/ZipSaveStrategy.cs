@@ -47,8 +47,8 @@ namespace FENRAVIK.IO {
 		}
 
 		public override Stream InternalCreateStream(string path, SaveStrategy strategy) { // path not . or ..
-			// For example, "index.html" becomes "site\index.html" in the archive.
-			return new ZipSaveStream (Path.Combine (name, path), zf, this);
+			// For example, "images\a.png" becomes "site/images/a.png" in the archive: ZIP names use '/'.
+			return new ZipSaveStream (Path.Combine (name, path).Replace ('\\', '/'), zf, this);
 		} // InternalCreateStream
 	} // class ZipSaveStrategy
 } // namespace FENRAVIK.IO
