@@ -49,6 +49,7 @@ namespace Tests
 			License again = new License(root);
 			again.Load();
 			Assert.Equal(WellFormed, again.Data);
+			Registry.CurrentUser.DeleteSubKeyTree(root);
 		}
 
 		[Fact]

@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Windows.Forms;
 using FENRAVIK.IO;
 using FENRAVIK.IO.Exceptions;
+using FENRAVIK.IO.WebDav;
 using FENRAVIK.UI.Doodads;
 using Xunit;
 
@@ -24,7 +25,7 @@ namespace Tests
 			Process.Start("bash", string.Join(" ", script, Dir, Port, SslPort)).WaitForExit();
 		}
 
-		static int FreePort()
+		public static int FreePort()
 		{
 			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
 			l.Start();
@@ -135,6 +136,22 @@ namespace Tests
 			string url = "https://127.0.0.1:" + server.SslPort + "/tls/";
 			Assert.Empty(Save(url, Path.Combine(server.Dir, "cert.pem"), "a.png"));
 			Assert.True(File.Exists(server.Www("tls/index.html")));
+		}
+
+		[Fact]
+		public void ConnectionTurnsResultsIntoSaveExceptions()
+		{
+			Connection conn = new Connection(new Uri(Url("/")), null, null);
+			conn.DispatchNoBase(ThrowingStrategy.Validate, "MKCOL", "/conn/");
+			OuterSaveException e = Assert.Throws<CriticalSaveException>(() => conn.DispatchNoBase(ThrowingStrategy.Validate, "GET", "/conn"));
+			Assert.Equal(Url("/conn/"), Assert.IsType<RedirectionException>(e.Inner).Text);
+			e = Assert.Throws<CriticalSaveException>(() => conn.Dispatch(ThrowingStrategy.Save, "GET", "none/"));
+			Assert.IsType<PathNotFoundException>(e.Inner);
+			conn.Dispatch(ThrowingStrategy.Delete, "DELETE", "none/", new[] { new Header("Depth", "infinity") });
+			Assert.Contains("405", Assert.Throws<SaveAbortedException>(() => conn.Dispatch(ThrowingStrategy.Save, "MKCOL", "conn/")).Text);
+			conn.Close();
+			conn = new Connection(new Uri("http://127.0.0.1:" + WebServer.FreePort() + "/"), null, null);
+			Assert.Throws<SaveAbortedException>(() => conn.DispatchNoBase(ThrowingStrategy.Validate, "GET", "/"));
 		}
 
 		[Fact]
