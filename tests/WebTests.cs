@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Windows.Forms;
 using FENRAVIK.IO;
 using FENRAVIK.IO.Exceptions;
@@ -159,13 +160,17 @@ namespace Tests
 		{
 			WebSaveStrategy s = new WebSaveStrategy(null, null);
 			StrategyStatus bad = StrategyStatus.Go, missing = StrategyStatus.Go;
+			string text = null;
+			// Mono's message box keeps its text in this field
+			Action<Form> read = f => { text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); Ui.Click("OK")(f); };
 			var seen = Ui.Answer(() => {
 				bad = s.Validate("not a url", false);
 				missing = s.Validate(Url("/none/site/"), false);
-			}, Ui.Click("OK"), Ui.Click("OK"));
+			}, Ui.Click("OK"), read);
 			Assert.Equal(StrategyStatus.NoGo, bad);
 			Assert.Equal(StrategyStatus.Unknown, missing);
 			Assert.Equal(new[] { "URL Invalid", "WebDAV Error" }, seen);
+			Assert.StartsWith("The parent directory /none/ could not be found.", text);
 		}
 	}
 }
