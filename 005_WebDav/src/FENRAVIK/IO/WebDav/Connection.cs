@@ -92,7 +92,7 @@ namespace FENRAVIK.IO.WebDav {
 		unsafe string Location () {
 			ne_uri* uri = Module.ne_redirect_location (session);
 			if (uri == null) return "";
-			return new string (uri->scheme) + "://" + new string (uri->host) + ":" + uri->port + new string (uri->path);
+			return new string (uri->scheme) + "://" + new string (uri->host) + (uri->port != 0 ? ":" + uri->port : "") + new string (uri->path);
 		}
 
 		static unsafe sbyte* Ansi (string s) { return (sbyte*)Marshal.StringToHGlobalAnsi (s); }
