@@ -39,6 +39,15 @@ namespace Tests
 			two.Add(new ListItem(two, item));
 			Assert.Same(img, doc.FindImageBySerial("7"));
 			Assert.Null(doc.FindImageBySerial("8"));
+
+			Paragraph p = new Paragraph(null, "Read ");
+			p.Add(new LinkRange(p, "the log", "http://lights.example/log"));
+			p.Add(new LinkRange(p, " and charts", "http://lights.example/charts"));
+			p.Add(new Break(p));
+			p.Add(new Break(p));
+			p.Add(new TextRange(p, "x"));
+			p.Add(new TextRange(p, "y"));
+			Assert.Equal(6, p.Count);
 		}
 
 		[Fact]
@@ -105,6 +114,10 @@ namespace Tests
 			Chart back = new Chart(null, c.ToWebText());
 			Assert.Equal(c.ToWebText(), back.ToWebText());
 			Assert.Equal("first", back.Categories[0].abbr);
+
+			DataTable fleet = new Chart("Fleet", "Boats by port", 2, 3, null).ToDataTable();
+			Assert.Equal(3, fleet.Rows.Count);
+			Assert.Equal(4, fleet.Columns.Count);
 
 			DataTable dt = c.ToDataTable();
 			Assert.Equal("Q2", dt.Rows[0][2]);

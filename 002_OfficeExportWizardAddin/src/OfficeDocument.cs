@@ -332,16 +332,12 @@ namespace OfficeExportWizardAddin
 			Summary = summary;
 			Parent = parent;
 			Categories = new DataItemCollection("Category", numCategories, true);
-			Serieses = new SeriesCollection(numSeries, numCategories);
+			Serieses = new SeriesCollection();
 			for (int i = 0; i < numSeries; i++)
 			{
 				StringDataItem header = new StringDataItem("Series Name");
 				header.IsHeader = true;
 				Series newSeries = new Series(header, numCategories);
-				for (int j = 0; j < numCategories; j++)
-				{
-					newSeries.DataItems.Add(new StringDataItem(""));
-				}
 				Serieses.Add(newSeries);
 			}
 		}

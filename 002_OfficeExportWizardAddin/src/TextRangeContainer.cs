@@ -17,10 +17,10 @@ public class TextRangeContainer : OfficeParts{
 
     public void Add(TextRange tr){
 		if(tr != null){
-			if((Count > 1) && (tr.GetType() == this[Count-1].GetType()) &&
+			if((Count > 1) && (tr.GetType() == typeof(TextRange)) && (tr.GetType() == this[Count-1].GetType()) &&
 					(tr.PartStyle == this[Count-1].PartStyle)){
-				// append TextRangeContent to previous TextRange,
-				// avoid proliferation of Run Elements.
+				// append plain TextRangeContent to previous plain TextRange,
+				// avoid proliferation of Run Elements; links, anchors and breaks stay apart.
 				TextRange tc = (this[Count-1] as TextRange);
 				if(tc != null)
 					tc.TextRangeContent += tr.TextRangeContent;
