@@ -28,7 +28,7 @@ namespace Tests
 			ListBuilder lb = new ListBuilder(null);
 			lb.AddItemBulleted(new Paragraph(null, "a"), null, 1);
 			lb.AddItemBulleted(new Paragraph(null, "b"), null, 2);
-			lb.AddItemNumbered(new Paragraph(null, "c"), null, 1, 1);
+			lb.AddItemNumbered(new Paragraph(null, "c"), null, 1, 4);
 			one.Merge(lb.TheLists);
 			TableBuilder tb = new TableBuilder(one);
 			tb.StartNewRow();
@@ -38,6 +38,7 @@ namespace Tests
 			img.Serial = "5";
 			img.PathName = "images\\a.png";
 			one.Add(new ListItem(one, img));
+			one.Add(new DecorativeImage(one, "wavy border"));
 			Paragraph note = new Paragraph(one, "secret note");
 			note.IsSpeakerNote = true;
 			one.Add(note);
@@ -53,8 +54,8 @@ namespace Tests
 		[InlineData("ProcessedToIntroIndex", null, null, "<title>Talk</title>", "<p>Ann</p><p>About cats</p>", "href=\"contents.html\"", "href=\"outline.html\"", "href=\"handout.html\"")]
 		[InlineData("ProcessedToIndex", null, null, "<a href=\"slide1.html\">1. One</a>", "<a href=\"slide2.html\">2. Two</a>")]
 		[InlineData("ProcessedToTextMostly", "slide", "1", "<h1>One</h1><h2 class=\"big\">Cats</h2>", "<p>See <a href=\"http://x/\">this</a></p>",
-			"<ul><li><p>a</p><ul><li><p>b</p></li></ul></li></ul><ol><li><p>c</p></li></ol>", "<th colspan=\"2\"><p>H</p></th>",
-			"<a href=\"image5.html\"><img src=\"images/a.png\" alt=\"cat\"></a>", "<a href=\"slide2.html\">Next slide</a>")]
+			"<ul><li><p>a</p><ul><li><p>b</p></li></ul></li></ul><ol><li value=\"4\"><p>c</p></li></ol>", "<th colspan=\"2\"><p>H</p></th>",
+			"<a href=\"image5.html\"><img src=\"images/a.png\" alt=\"cat\"></a>", "<img src=\"\" alt=\"\">", "<a href=\"slide2.html\">Next slide</a>")]
 		[InlineData("ProcessedToTextOnly", "slide", "2", "<caption></caption><tr><td></td><th id=\"ID", "abbr=\"first\">Q1</th>",
 			"<td headers=\"ID", "<a href=\"slide1-text.html\">Previous slide</a>")]
 		[InlineData("ProcessedToImage", "serial", "5", "<img src=\"images/a.png\" alt=\"cat\">", "<p>a long cat</p>", "href=\"slide1.html\"")]
@@ -62,17 +63,39 @@ namespace Tests
 		[InlineData("ProcessedToHandout", null, null, "<img src=\"images/a.png\"", "<p>secret note</p>", "<th id=\"ID")]
 		public void ViewMakesItsPage(string view, string param, string value, params string[] expected)
 		{
-			Transforms.Load(Views);
-			XsltArgumentList args = new XsltArgumentList();
-			if (param != null) args.AddParam(param, "", value);
-			MemoryStream page = new MemoryStream();
-			Sample().Transform((XslTransform)typeof(Transforms).GetProperty(view).GetValue(null), args, page);
-			string html = Regex.Replace(Encoding.UTF8.GetString(page.ToArray()), @">\s+<", "><");
+			string html = Render(Sample(), view, param, value);
 			Assert.StartsWith("<html><head>", html);
 			Assert.Contains("<link rel=\"stylesheet\" type=\"text/css\" href=\"styles.css\">", html);
 			foreach (string s in expected) Assert.Contains(s, html);
 			if (view != "ProcessedToHandout") Assert.DoesNotContain("secret note", html);
 			if (view.EndsWith("TextOnly") || view.EndsWith("Outline")) Assert.DoesNotContain("<img", html);
+		}
+
+		static string Render(OfficeDocument doc, string view, string param, string value)
+		{
+			Transforms.Load(Views);
+			XsltArgumentList args = new XsltArgumentList();
+			if (param != null) args.AddParam(param, "", value);
+			MemoryStream page = new MemoryStream();
+			doc.Transform((XslTransform)typeof(Transforms).GetProperty(view).GetValue(null), args, page);
+			return Regex.Replace(Encoding.UTF8.GetString(page.ToArray()), @">\s+<", "><");
+		}
+
+		[Theory]
+		[InlineData("ProcessedToHandout")]
+		[InlineData("ProcessedToOutline")]
+		public void WholeDocumentViewsShowSectionsAndSheets(string view)
+		{
+			WordDocument word = new WordDocument(null, new MetaInfo(null, "Lamps", "Ann", null));
+			Section section = new Section(word, 1);
+			section.Add(new Paragraph(section, "Trim the wick"));
+			word.Add(section);
+			Spreadsheet book = new Spreadsheet(null, new MetaInfo(null, "Oil", "Ann", null));
+			Sheet sheet = new Sheet(book, 1, "Stock");
+			sheet.Add(new Paragraph(sheet, "Ten barrels"));
+			book.Add(sheet);
+			Assert.Contains("<h1>Lamps</h1><p>Trim the wick</p>", Render(word, view, null, null));
+			Assert.Contains("<h2>Stock</h2><p>Ten barrels</p>", Render(book, view, null, null));
 		}
 
 		[Fact]

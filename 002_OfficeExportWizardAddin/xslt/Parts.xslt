@@ -65,6 +65,15 @@
 		</div>
 	</xsl:template>
 
+	<!-- a sheet in a page of several: its title, then its parts -->
+	<xsl:template match="anyType[@xsi:type = 'Sheet']">
+		<div>
+			<xsl:apply-templates select="@Style[. != '']"/>
+			<h2><xsl:value-of select="@SheetTitle"/></h2>
+			<xsl:call-template name="parts"/>
+		</div>
+	</xsl:template>
+
 	<!-- Level 1 to 6 gives h1 to h6; 0 gives h1 and above 6 gives h6 -->
 	<xsl:template match="anyType[@xsi:type = 'Heading']">
 		<xsl:element name="h{substring('1123456666666', @Level + 1, 1)}">
@@ -111,7 +120,10 @@
 	</xsl:template>
 
 	<xsl:template match="anyType[@xsi:type = 'ListItem']">
-		<li><xsl:apply-templates select="@Style[. != '']"/><xsl:call-template name="parts"/></li>
+		<li>
+			<xsl:if test="../../@xsi:type = 'OrderedList' and @ItemNumber &gt;= 0"><xsl:attribute name="value"><xsl:value-of select="@ItemNumber"/></xsl:attribute></xsl:if>
+			<xsl:apply-templates select="@Style[. != '']"/><xsl:call-template name="parts"/>
+		</li>
 	</xsl:template>
 
 	<xsl:template match="anyType[@xsi:type = 'Table']">
@@ -137,7 +149,7 @@
 		<xsl:variable name="shown">
 			<xsl:choose>
 				<xsl:when test="$images = 'img'">
-					<img src="{translate(PathName, '\', '/')}" alt="{Description}"><xsl:apply-templates select="@Style[. != '']"/></img>
+					<img src="{translate(PathName, '\', '/')}" alt="{Description[not(../@xsi:type = 'DecorativeImage')]}"><xsl:apply-templates select="@Style[. != '']"/></img>
 				</xsl:when>
 				<xsl:when test="$images = 'text'">
 					<span><xsl:apply-templates select="@Style[. != '']"/><xsl:value-of select="Description"/></span>
