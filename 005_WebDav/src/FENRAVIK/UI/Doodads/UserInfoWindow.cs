@@ -131,7 +131,6 @@ namespace FENRAVIK.UI.Doodads
 
 		public string Info
 		{
-			get { return info_label.Text; }
 			set { info_label.Text = value; }
 		}
 
@@ -144,7 +143,6 @@ namespace FENRAVIK.UI.Doodads
 		public string Username
 		{
 			get { return username_field.Text; }
-			set { username_field.Text = value; }
 		}
 
 		public string Password
