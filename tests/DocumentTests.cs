@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using OfficeExportWizardAddin;
 using Xunit;
@@ -29,6 +30,7 @@ namespace Tests
 			Assert.True(new TextRange(null, " ").IsEmpty());
 			Assert.False(new LinkRange(null, "", "http://x/").IsEmpty());
 			Assert.True(new Image().IsEmpty());
+			Assert.True(new WordArt().IsEmpty());
 			Assert.False(new InformativeImage(null, "", "long").IsEmpty());
 			Assert.True(two.IsEmpty());
 			Assert.False(doc.IsEmpty());
@@ -126,6 +128,18 @@ namespace Tests
 			Assert.Equal("11", c.Serieses[0].DataItems[0].ToString());
 			Assert.Equal("first", c.Categories[0].abbr);
 
+			// a series row shorter than the categories, then a column and a row added to its table
+			Chart sparse = new Chart(null, "Row1: Header1: Q1 Header2: Q2 Row2: Header1: Sales Item1: 10");
+			DataTable grown = sparse.ToDataTable();
+			Assert.Equal("10", grown.Rows[1][1]);
+			grown.Columns.Add("Category 2");
+			grown.Rows[0][3] = "Q3";
+			grown.Rows.Add("Costs", "1", "2", "3");
+			sparse.LoadDataFromDataTable(grown);
+			Assert.Equal("Q3", sparse.Categories[2].ToString());
+			Assert.Equal("", sparse.Serieses[0].DataItems[1].ToString());
+			Assert.Equal("3", sparse.Serieses[1].DataItems[2].ToString());
+
 			c.CategoryCount = 3;
 			c.SeriesCount = 2;
 			Assert.Equal("Category", c.Categories[2].ToString());
@@ -156,6 +170,7 @@ namespace Tests
 
 			TextStyle copy = new TextStyle(s, "other");
 			Assert.True(copy == s);
+			Assert.Single(new HashSet<TextStyle> { s, copy });
 			copy.Italic = TextEffectStatus.Off;
 			Assert.True(copy != s);
 			TextStyle diff = copy.Difference(s, "d");

@@ -47,9 +47,9 @@ public abstract class OfficeDocument : OfficeParts{
 	}
 
 
-	public new string ToString(){
+	public override string ToString(){
 		StringBuilder sb = new StringBuilder();
-		sb.Append(Meta.ToString());
+		sb.Append(Meta);
 		sb.Append(Environment.NewLine);
 		sb.Append(base.ToString());
 		return(sb.ToString());

@@ -504,7 +504,9 @@ namespace OfficeExportWizardAddin
 			{
 				t.Rows.Add(curr = t.NewRow());
 				curr[0] = this.Serieses[i].Label.ToString();
-				for (int j = 0; j < CategoryCount; j++)
+				// A series parsed from text may hold fewer items than there are categories; its
+				// last cells stay empty.
+				for (int j = 0; j < CategoryCount && j < Serieses[i].DataItems.Count; j++)
 				{
 					curr[j + 1] = Serieses[i].DataItems[j].ToString();
 				}
@@ -522,7 +524,7 @@ namespace OfficeExportWizardAddin
 			{
 				StringDataItem header = new StringDataItem(dt.Rows[0][j].ToString());
                 header.IsHeader = true;
-				header.abbr = oldcat[j-1].abbr;
+				header.abbr = j - 1 < oldcat.Count ? oldcat[j-1].abbr : "";
 				Categories.Add(header);
 			}
 			SeriesCollection oldser = Serieses;
@@ -531,13 +533,14 @@ namespace OfficeExportWizardAddin
 			{
                 StringDataItem header = new StringDataItem(dt.Rows[i][0].ToString());
                 header.IsHeader = true;
-				header.abbr = oldser[i-1].Label.abbr;
+				header.abbr = i - 1 < oldser.Count ? oldser[i-1].Label.abbr : "";
 				Series newseries = new Series(header, 0);
 				for (int j = 1; j < dt.Columns.Count; j++)
 				{
 					DataItem datpoint = new StringDataItem(dt.Rows[i][j].ToString());
 					datpoint.headers += " " + Categories[j - 1].id + " " + header.id;
-					datpoint.abbr = oldser[i-1].DataItems[j-1].abbr;
+					// Rows, columns and items added since ToDataTable have no abbreviation yet.
+					datpoint.abbr = i - 1 < oldser.Count && j - 1 < oldser[i-1].DataItems.Count ? oldser[i-1].DataItems[j-1].abbr : "";
 					newseries.DataItems.Add(datpoint);
 				}
 				Serieses.Add(newseries);
@@ -692,7 +695,7 @@ namespace OfficeExportWizardAddin
             }
             else if (arg is float || arg is double)
             {
-                result = new RealDataItem((double)arg);
+                result = new RealDataItem(Convert.ToDouble(arg));
             }
             else
             {
@@ -1104,7 +1107,7 @@ namespace OfficeExportWizardAddin
         {
             Text = text;
         }
-        string _text;
+        string _text = "";
         public override bool IsEmpty()
         {
             if (Text.Trim().Length > 0)

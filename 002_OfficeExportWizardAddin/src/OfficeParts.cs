@@ -53,11 +53,10 @@ public class OfficeParts : OfficePart{
 		PartList.Remove(part);
 	}
 
+	// Throws when oldPart is not in the list or newPart is null; a null is never stored.
 	public virtual void Replace(OfficePart oldPart, OfficePart newPart){
-		try{
-			PartList[PartList.IndexOf(oldPart)] = newPart;
-			newPart.Parent = this;
-		}catch(Exception){}
+		newPart.Parent = this;
+		PartList[PartList.IndexOf(oldPart)] = newPart;
 	}
 
 	public void Merge(OfficeParts ops){

@@ -513,9 +513,13 @@ namespace OfficeExportWizardAddin
 			return (this == (TextStyle)o);
 		}
 
+		/// <summary>
+		/// Built from the formatting that == compares, so equal styles share a hash code.
+		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return (FontName == null ? 0 : FontName.GetHashCode()) ^ FontSize ^ (FontColor == (WebColor)null ? 0 : FontColor.GetHashCode())
+				^ ((int)Bold << 2) ^ ((int)Italic << 4) ^ ((int)Underline << 6) ^ ((int)Align << 8) ^ ((int)ListItemStyle << 12);
 		}
 	}
 
