@@ -66,6 +66,8 @@ namespace Tests
 			var seen = Ui.Answer(() => { s.ChangeLocation(); s.ChangeLocation(); }, SaveAs(b), SaveAs(a), Ui.Click("No"));
 			Assert.Equal("File or directory exists", seen.Last());
 			Assert.Equal(b, s.Location);
+			s.Begin();
+			Assert.True(Directory.Exists(Path.Combine(dir, "b_files")));
 			Assert.True(Directory.Exists(files));
 			Ui.Answer(s.ChangeLocation, SaveAs(a), Ui.Click("Yes"));
 			Assert.Equal(a, s.Location);

@@ -84,9 +84,9 @@ namespace Tests
 		[Fact]
 		public void SavesIntoNewFolder()
 		{
-			Assert.Empty(Save(Url("/new/"), null, "images\\a.png"));
+			Assert.Empty(Save(Url("/new/"), null, "images\\deep\\a.png"));
 			Assert.Equal("<html/>", File.ReadAllText(server.Www("new/index.html")));
-			Assert.Equal(4, new FileInfo(server.Www("new/images/a.png")).Length);
+			Assert.Equal(4, new FileInfo(server.Www("new/images/deep/a.png")).Length);
 		}
 
 		[Fact]
@@ -159,18 +159,28 @@ namespace Tests
 		public void BadUrlIsNoGoAndMissingParentUnknown()
 		{
 			WebSaveStrategy s = new WebSaveStrategy(null, null);
-			StrategyStatus bad = StrategyStatus.Go, missing = StrategyStatus.Go;
-			string text = null;
+			StrategyStatus bad = StrategyStatus.Go, missing = StrategyStatus.Go, rootless = StrategyStatus.Go;
+			List<string> texts = new List<string>();
 			// Mono's message box keeps its text in this field
-			Action<Form> read = f => { text = (string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f); Ui.Click("OK")(f); };
+			Action<Form> read = f => { texts.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)); Ui.Click("OK")(f); };
+			// a server that answers 404 even for its root
+			HttpListener none = new HttpListener();
+			string noneUrl = "http://127.0.0.1:" + WebServer.FreePort() + "/";
+			none.Prefixes.Add(noneUrl);
+			none.Start();
+			none.BeginGetContext(r => { HttpListenerContext c = none.EndGetContext(r); c.Response.StatusCode = 404; c.Response.Close(); }, null);
 			var seen = Ui.Answer(() => {
 				bad = s.Validate("not a url", false);
 				missing = s.Validate(Url("/none/site/"), false);
-			}, Ui.Click("OK"), read);
+				rootless = s.Validate(noneUrl + "site/", false);
+			}, Ui.Click("OK"), read, read);
+			none.Stop();
 			Assert.Equal(StrategyStatus.NoGo, bad);
 			Assert.Equal(StrategyStatus.Unknown, missing);
-			Assert.Equal(new[] { "URL Invalid", "WebDAV Error" }, seen);
-			Assert.StartsWith("The parent directory /none/ could not be found.", text);
+			Assert.Equal(StrategyStatus.Unknown, rootless);
+			Assert.Equal(new[] { "URL Invalid", "WebDAV Error", "WebDAV Error" }, seen);
+			Assert.StartsWith("The parent directory /none/ could not be found.", texts[0]);
+			Assert.StartsWith("The parent directory / could not be found.", texts[1]);
 		}
 	}
 }

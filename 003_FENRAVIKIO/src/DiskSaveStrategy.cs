@@ -41,13 +41,10 @@ namespace FENRAVIK.IO
 					if(!Directory.Exists(Path.GetDirectoryName(newpath))) return;
 					// Replaces the last extension with "_files". For example, C:\out\page.html
 					// gives C:\out\page_files.
-					realpath = new Regex(@"\.[^\.]*$").Replace(newpath, "_files");
-					// Strips everything up to the last backslash. For example, C:\out\page_files
-					// gives page_files.
-					realbase = new Regex(@".*\\").Replace(realpath, "");
+					string newrealpath = new Regex(@"\.[^\.]*$").Replace(newpath, "_files");
 						
 					// There's something here that already exists
-					if (File.Exists(newpath) || Directory.Exists (realpath)) {
+					if (File.Exists(newpath) || Directory.Exists (newrealpath)) {
 						// Give a 'there's something overwriteable there' message box
 						if (MessageBox.Show("A file or directory associated with the output path you specified" + Environment.NewLine
 							+ "already exists.  Do you want to overwrite it?",
@@ -59,12 +56,16 @@ namespace FENRAVIK.IO
 						try { File.Delete (newpath); } catch (IOException) {}
 						// IOException on delete is ignored. Leftovers are overwritten later
 						// because streams use FileMode.Create and Copy overwrites.
-						try { Directory.Delete (realpath, true); } catch (IOException) {}
+						try { Directory.Delete (newrealpath, true); } catch (IOException) {}
 					}
 
 					// Only reached once the overwrite question has passed, so answering No keeps
-					// the previous location.
+					// the previous location and its supporting-files folder.
 					path = newpath;
+					realpath = newrealpath;
+					// Strips everything up to the last backslash. For example, C:\out\page_files
+					// gives page_files.
+					realbase = new Regex(@".*\\").Replace(realpath, "");
 				} catch (IOException) {
 					// Folder creation errors, abort as if the user clicked...no?
 				} catch (UnauthorizedAccessException e) { // This will be an OuterSaveException, but a reportable one

@@ -82,10 +82,10 @@ namespace FENRAVIK.IO {
 					// Get the inner exception
 					try {
 						// Only a missing path is handled here; any other inner exception leaves
-						// Validate.
+						// Validate. Before parenturl is set, it was the server's root that was missing.
 						throw ((OuterSaveException)e).Inner;
 					} catch (PathNotFoundException) {
-						MessageBox.Show ("The parent directory " + parenturl.AbsolutePath + " could not be found.  Please check that you entered the URL correctly.", "WebDAV Error");
+						MessageBox.Show ("The parent directory " + (parenturl == null ? "/" : parenturl.AbsolutePath) + " could not be found.  Please check that you entered the URL correctly.", "WebDAV Error");
 						return (status = StrategyStatus.Unknown);
 					}
 				}
@@ -164,6 +164,9 @@ namespace FENRAVIK.IO {
 					created_dirs[parent]=true;
 				}
 			} catch (DisplayableException e) when (e is PathNotFoundException || (e as OuterSaveException)?.Inner is PathNotFoundException) {
+					// The parent's own parent is checked or created first, the same way; the
+					// stream made for that is never written or closed, so nothing is sent for it.
+					InternalCreateStream (parent.TrimEnd ('/'), strategy);
 					conn.Dispatch(ThrowingStrategy.Save, "MKCOL", parent);
 					created_dirs[parent]=true;
 			}
