@@ -5,22 +5,22 @@ using System.Security;
 namespace FENRAVIK.IO.Zip {
 	internal static class Module {
 		[SuppressUnmanagedCodeSecurity, DllImport("minizip.dll", CallingConvention = CallingConvention.Cdecl)]
-		public static extern unsafe void* zipOpen (sbyte* p0, int p1);
+		public static extern unsafe void* zipOpen (sbyte* pathname, int append);
 
 		[SuppressUnmanagedCodeSecurity, DllImport("minizip.dll", CallingConvention = CallingConvention.Cdecl)]
-		public static extern unsafe int zipOpenNewFileInZip (void* p0, sbyte* p1, zip_fileinfo* p2, void* p3, uint p4, void* p5, uint p6, sbyte* p7, int p8, int p9);
+		public static extern unsafe int zipOpenNewFileInZip (void* file, sbyte* filename, zip_fileinfo* zipfi, void* extrafield_local, uint size_extrafield_local, void* extrafield_global, uint size_extrafield_global, sbyte* comment, int method, int level);
 
 		[SuppressUnmanagedCodeSecurity, DllImport("minizip.dll", CallingConvention = CallingConvention.Cdecl)]
-		public static extern unsafe int zipWriteInFileInZip (void* p0, void* p1, uint p2);
+		public static extern unsafe int zipWriteInFileInZip (void* file, void* buf, uint len);
 
 		[SuppressUnmanagedCodeSecurity, DllImport("minizip.dll", CallingConvention = CallingConvention.Cdecl)]
-		public static extern unsafe int zipCloseFileInZip (void* p0);
+		public static extern unsafe int zipCloseFileInZip (void* file);
 
 		[SuppressUnmanagedCodeSecurity, DllImport("minizip.dll", CallingConvention = CallingConvention.Cdecl)]
-		public static extern unsafe int zipClose (void* p0, sbyte* p1);
+		public static extern unsafe int zipClose (void* file, sbyte* global_comment);
 
 		[SuppressUnmanagedCodeSecurity, DllImport("msvcrt.dll", EntryPoint = "??2@YAPAXI@Z", CallingConvention = CallingConvention.Cdecl)]
-		public static extern unsafe void* @new (uint p0);
+		public static extern unsafe void* @new (uint size);
 	}
 
 	// minizip's zip_fileinfo: the date as six uInt (tm_zip), then three uLong, as wide as a pointer on Linux

@@ -10,19 +10,19 @@ namespace FENRAVIK.IO.Zip
 		/// <summary>
 		/// Zip file handle
 		/// </summary>
-		unsafe private void* zf; // ZF;
+		unsafe private void* zf;
 
 		/// <summary>
 		/// Zip file info struct
 		/// </summary>
-		unsafe private zip_fileinfo* info; // zip_fileinfo
+		unsafe private zip_fileinfo* info;
 		
 		/// <summary>
 		/// Creates a new instance of the FENRAVIK.IO.Zip.ZipFile class
 		/// </summary>
 		/// <param name="path">File path to the zip file</param>
 		/// <param name="append">Overwrites file if false</param>
-		unsafe public ZipFile(string path, [MarshalAs(UnmanagedType.U1)] bool append)
+		unsafe public ZipFile(string path, bool append)
 		{
 			sbyte* pPath = null;
 			try
@@ -31,9 +31,8 @@ namespace FENRAVIK.IO.Zip
 				{
 					File.Delete(path);
 				}
-				IntPtr pointer = Marshal.StringToHGlobalAnsi(path);
-				pPath = (sbyte*)pointer.ToPointer();
-				zf = (void*)Module.zipOpen(pPath, append ? 2 : 0);
+				pPath = (sbyte*)Marshal.StringToHGlobalAnsi(path);
+				zf = Module.zipOpen(pPath, append ? 2 : 0);
 
 				if (zf == null)
 				{
@@ -42,20 +41,19 @@ namespace FENRAVIK.IO.Zip
 
 				DateTime now = DateTime.Now;
 				info = (zip_fileinfo*)Module.@new((uint)sizeof(zip_fileinfo));
-				*(int*)((byte*)info + 16) = now.Month - 1;
-				*(int*)((byte*)info + 12) = now.Day;
-				*(int*)((byte*)info + 20) = now.Year;
-				*(int*)((byte*)info + 8) = now.Hour;
-				*(int*)((byte*)info + 4) = now.Minute;
-				*(int*)info = now.Second;
+				info->tm_mon = (uint)now.Month - 1;
+				info->tm_mday = (uint)now.Day;
+				info->tm_year = (uint)now.Year;
+				info->tm_hour = (uint)now.Hour;
+				info->tm_min = (uint)now.Minute;
+				info->tm_sec = (uint)now.Second;
 				info->external_fa = UIntPtr.Zero;
 				info->internal_fa = UIntPtr.Zero;
 				info->dosDate = UIntPtr.Zero;
 			}
 			finally
 			{
-				IntPtr p = new IntPtr((void*)pPath);
-				Marshal.FreeHGlobal(p);
+				Marshal.FreeHGlobal((IntPtr)pPath);
 			}
 		}
 		
@@ -79,8 +77,7 @@ namespace FENRAVIK.IO.Zip
 			sbyte* pPath = null;
 			try
 			{
-				IntPtr pointer = Marshal.StringToHGlobalAnsi(path);
-				pPath = (sbyte*)pointer.ToPointer();
+				pPath = (sbyte*)Marshal.StringToHGlobalAnsi(path);
 				
 				if (Module.zipOpenNewFileInZip(zf, pPath, info, null, 0u, null, 0u, null, 8, -1) != 0)
 				{
@@ -89,8 +86,7 @@ namespace FENRAVIK.IO.Zip
 			}
 			finally
 			{
-				IntPtr p = new IntPtr((void*)pPath);
-				Marshal.FreeHGlobal(p);
+				Marshal.FreeHGlobal((IntPtr)pPath);
 			}
 		}
 		
