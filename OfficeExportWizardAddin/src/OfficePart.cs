@@ -384,7 +384,7 @@ namespace OfficeExportWizardAddin
 				}
 				else if (curr.StartsWith("Header"))
 				{
-					currDataItem = new StringDataItem((string)tarray[++i].Trim());
+					currDataItem = new StringDataItem(tarray[++i].Trim());
 					currDataItem.IsHeader = true;
 					currDataItem.abbr = "";
 					if (isFirstRow)
@@ -399,14 +399,14 @@ namespace OfficeExportWizardAddin
 				}
 				else if (curr.StartsWith("Item"))
 				{
-					currDataItem = new StringDataItem((string)tarray[++i].Trim());
+					currDataItem = new StringDataItem(tarray[++i].Trim());
 					currDataItem.headers += " " + Categories[currChartColIndex].id + " " + lastheader.id;
 					currSeries.DataItems.Add(currDataItem);
 					currChartColIndex++;
 				}
 				else if (curr.StartsWith("Abbr"))
 				{
-					currDataItem.abbr = (string)tarray[++i].Trim();
+					currDataItem.abbr = tarray[++i].Trim();
 				}
 			}
 			if (currSeries != null)
@@ -644,7 +644,7 @@ namespace OfficeExportWizardAddin
 
 		public int Add(DataItem newDataItem)
 		{
-			return base.Add((DataItem)newDataItem);
+			return base.Add(newDataItem);
 		}
 
 

@@ -131,7 +131,7 @@ namespace OfficeExportWizardAddin
 			Shadow = orig.Shadow;
 			SubScript = orig.SubScript;
 			SuperScript = orig.SuperScript;
-			FontColor = orig.FontColor == (WebColor)null ? null : new WebColor(orig.FontColor);
+			FontColor = orig.FontColor == null ? null : new WebColor(orig.FontColor);
 			FontName = orig.FontName;
 			FontSize = orig.FontSize;
 			GenericFontFamily = orig.GenericFontFamily;
@@ -171,7 +171,7 @@ namespace OfficeExportWizardAddin
 			diff.Underline = Underline == ts.Underline ? TextEffectStatus.None : Underline;
 			// Colours compare by RGB value, not by reference. A differing colour is copied so the
 			// result does not share the instance with this style.
-			diff.FontColor = (FontColor == ts.FontColor || FontColor == (WebColor)null) ? (WebColor)null : new WebColor(FontColor.R, FontColor.G, FontColor.B);
+			diff.FontColor = (FontColor == ts.FontColor || FontColor == null) ? null : new WebColor(FontColor.R, FontColor.G, FontColor.B);
 			diff.FontName = FontName == ts.FontName ? null : FontName;
 			diff.FontSize = FontSize == ts.FontSize ? -1 : FontSize;
 			diff.GenericFontFamily = GenericFontFamily == ts.GenericFontFamily ? FontFamily.None : GenericFontFamily;
@@ -191,7 +191,7 @@ namespace OfficeExportWizardAddin
 					Italic == TextEffectStatus.None && Shadow == TextEffectStatus.None &&
 					SubScript == TextEffectStatus.None && SuperScript == TextEffectStatus.None &&
 					Underline == TextEffectStatus.None && Align == TextAlignStatus.none &&
-					FontColor == (WebColor)null && FontName == null && FontSize == -1 &&
+					FontColor == null && FontName == null && FontSize == -1 &&
 					GenericFontFamily == FontFamily.None && ListItemStyle == ListStyle.Unchanged)
 				{
 					return true;
@@ -229,7 +229,7 @@ namespace OfficeExportWizardAddin
 		{
 			get 
 			{
-				if (_backgroundColor == (WebColor)null)
+				if (_backgroundColor == null)
 				{
 					return DefaultBackgroundColor;
 				}
@@ -359,7 +359,7 @@ namespace OfficeExportWizardAddin
 			txt.Append("." + Name + Environment.NewLine);
 			txt.Append("{" + Environment.NewLine); 
 
-			if (FontColor != (WebColor)null && mode != StyleOutputMode.Print)
+			if (FontColor != null && mode != StyleOutputMode.Print)
 			{
 				txt.Append("\tcolor: " + FontColor.ToString() + ";" + Environment.NewLine);
 			}
@@ -444,7 +444,7 @@ namespace OfficeExportWizardAddin
 			}
 
 			// Falls back to DefaultBackgroundColor and is written in both output modes.
-			if (BackgroundColor != (WebColor)null)
+			if (BackgroundColor != null)
 			{
 				txt.Append("\tbackground-color: " + BackgroundColor.ToString() + ";" + Environment.NewLine);
 			}
@@ -475,7 +475,7 @@ namespace OfficeExportWizardAddin
 			if (lhs.FontSize != rhs.FontSize)
 				return false;
 			// Uses WebColor value equality, so two null colours are equal.
-			if ((WebColor)lhs.FontColor != (WebColor)rhs.FontColor)
+			if (lhs.FontColor != rhs.FontColor)
 				return false;
 			if (lhs.GenericFontFamily != rhs.GenericFontFamily)
 				return false;
@@ -518,7 +518,7 @@ namespace OfficeExportWizardAddin
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return (FontName == null ? 0 : FontName.GetHashCode()) ^ FontSize ^ (FontColor == (WebColor)null ? 0 : FontColor.GetHashCode())
+			return (FontName == null ? 0 : FontName.GetHashCode()) ^ FontSize ^ (FontColor == null ? 0 : FontColor.GetHashCode())
 				^ ((int)Bold << 2) ^ ((int)Italic << 4) ^ ((int)Underline << 6) ^ ((int)Align << 8) ^ ((int)ListItemStyle << 12);
 		}
 	}
