@@ -90,8 +90,7 @@ namespace FENRAVIK.IO
 			CreateDirs (path);
 			// Every stream is relative to the supporting-files folder, not to the chosen file's
 			// own folder.
-			Stream s=new DiskSaveStream (Path.Combine (realpath,path),strategy);
-			return s;
+			return new DiskSaveStream (Path.Combine (realpath,path),strategy);
 		} // InternalCreateStream
 
 		// Figure out the subdirectory that the correct file resides in is to be placed in (if necessary) and place the file there

@@ -48,7 +48,7 @@ namespace FENRAVIK.IO {
 		//		3.3) If it does not exist, set the flag to create the directory
 		// 4) Cache the result, so a quick validation can return it without GETting the URL again
 		public override StrategyStatus Validate(string path, bool quick) {
-			bool test1, test2;
+			bool dir_exists, name_exists;
 			Uri parenturl = null;
 			DialogResult r = DialogResult.None;
 
@@ -67,7 +67,7 @@ namespace FENRAVIK.IO {
 
 				// 3
 				try {
-					conn.DispatchNoBase (Exceptions.ThrowingStrategy.Validate, "GET", "/");
+					conn.DispatchNoBase (ThrowingStrategy.Validate, "GET", "/");
 					// If the base directory exists, the parent directory must exist as well,
 					// because any directory they enter will have its parent validated, including
 					// bases of form http://host/
@@ -83,17 +83,17 @@ namespace FENRAVIK.IO {
 					try {
 						// Only a missing path is handled here; any other inner exception leaves
 						// Validate. Before parenturl is set, it was the server's root that was missing.
-						throw ((OuterSaveException)e).Inner;
+						throw e.Inner;
 					} catch (PathNotFoundException) {
 						MessageBox.Show ("The parent directory " + (parenturl == null ? "/" : parenturl.AbsolutePath) + " could not be found.  Please check that you entered the URL correctly.", "WebDAV Error");
 						return (status = StrategyStatus.Unknown);
 					}
 				}
-				test1=Exists (url.AbsolutePath);
+				dir_exists=Exists (url.AbsolutePath);
 				// For example, /site/ is also tried as /site. Finding it only without the slash
 				// means a file holds that name.
-				test2=Exists (url.AbsolutePath.TrimEnd (new char[]{'/'}));
-				if(test1) { // GET succeeded and did not redirect - so a directory exists at that location
+				name_exists=Exists (url.AbsolutePath.TrimEnd (new char[]{'/'}));
+				if(dir_exists) { // GET succeeded and did not redirect - so a directory exists at that location
 					// 3.1
 					r = MessageBox.Show ("The directory " + url.AbsolutePath + " already exists on the web server." +
 						"  Do you want to first delete that directory and all of its contents before saving?" +
@@ -112,7 +112,7 @@ namespace FENRAVIK.IO {
 					}
 					else if(r==DialogResult.Cancel) return (status=StrategyStatus.Unknown);
 				}
-				else if(test2) { // Exists on just adding / to the end, so this will be a file
+				else if(name_exists) { // Exists on just adding / to the end, so this will be a file
 					// 3.2
 					r = MessageBox.Show ("A file already exists at " + url.AbsolutePath + ".  You cannot create a directory" +
 						" with that name without first deleting that file.  Do you want to delete?",
@@ -186,7 +186,7 @@ namespace FENRAVIK.IO {
 				return true; // We got no error, so it exists - redirect exceptions shouldn't be caught!
 			} catch (CriticalSaveException e) {
 				// A missing path or a redirect means nothing exists there; any other error is rethrown
-				try { throw ((OuterSaveException)e).Inner; }
+				try { throw e.Inner; }
 				catch (PathNotFoundException) { return false; }
 				catch (RedirectionException) { return false; }
 			}
