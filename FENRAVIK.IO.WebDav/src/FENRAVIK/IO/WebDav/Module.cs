@@ -77,9 +77,7 @@ namespace FENRAVIK.IO.WebDav {
 		public static extern unsafe void ne_set_server_auth (ne_session_s* sess, ne_auth_creds creds, void* userdata);
 
 		public static unsafe void* DeleteConnectionRoot(ConnectionRoot* root, uint flags) {
-			GCHandle handle = GCHandle.FromIntPtr(new IntPtr(root->handle));
-			handle.Free();
-			root->handle = 0;
+			ReleaseConnectionRoot(root);
 			if((flags & 1) != 0)
 				Module.delete(root);
 			return root;
@@ -88,8 +86,7 @@ namespace FENRAVIK.IO.WebDav {
 		public static unsafe int ServerAuth(void* userdata, sbyte* realm, int attempts, sbyte* user, sbyte* pass) {
 			if (attempts >= 3)
 				return -1;
-			GCHandle handle = GCHandle.FromIntPtr(new IntPtr(((ConnectionRoot*)userdata)->handle));
-			Connection connection = (Connection)handle.Target;
+			Connection connection = GetConnection((ConnectionRoot*)userdata);
 			if (connection.userinfo == null)
 			{
 				connection.userinfo = new FENRAVIK.UI.Doodads.UserInfoWindow();
